@@ -137,7 +137,7 @@ public class EnemyAttack1 : MonoBehaviour {
             {
                 // A collider named "Cube" loses its parent object and the shot is repeated at
                 // once, costing another bullet.
-                Destroy(hit.collider.transform.parent.gameObject);
+                DestroyImmediate(hit.collider.transform.parent.gameObject);
                 FireOneShot();
             }
 		}

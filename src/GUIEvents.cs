@@ -282,6 +282,7 @@ public class GUIEvents : MonoBehaviour
 	{
 		LevelControl.instance.videoDialogStatusText.text = "Please wait checking video availability...";
 		yield return new WaitForSeconds(0);
+		VideoAd.instance.PlayUnityVideoAd();
 	}
 
 	public void WatchVideoCompleted()

@@ -35,7 +35,7 @@ public class Inventory : MonoBehaviour {
 
     public void AddBomb()
     {
-        if (bombs <= 6)
+        if (bombs < total)
         {
             bombs++;
         }
@@ -43,7 +43,7 @@ public class Inventory : MonoBehaviour {
 
     public void RemoveBomb()
     {
-        if (bombs >= 0)
+        if (bombs > 0)
         {
             bombs--;
         }

@@ -24,11 +24,11 @@ public class SniperAI : MonoBehaviour {
 		// All behaviour is frozen unless the game is in the Playing state.
 		GameStatus status = LevelControl.instance.currentGameStatus;
 		if (status == GameStatus.Playing) {
-			if (isActive) {
+			if (!isDead) {
 				float distance = GetDistance();
 				// Once the player moves past listenDistance, the sniper stops acting. It only
 				// resumes after a new sighting, and GotActive is ignored while dead.
-				if (distance < listenDistance && !isDead) {
+				if (isActive && distance < listenDistance && !isDead) {
 					if (distance > attackDistance && canChase) {
 						chase();
 					} else {

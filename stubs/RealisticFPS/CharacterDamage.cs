@@ -1,0 +1,19 @@
+// Stand-in for the first-person shooter kit's CharacterDamage (not the kit): an enemy's health; its
+// scripts receive the "Die" message once.
+using UnityEngine;
+
+public class CharacterDamage : MonoBehaviour {
+	public float hitPoints = 100f;
+	public GameObject respawnObject;
+	bool died;
+
+	public void ApplyDamage (float damage) {
+		if (died)
+			return;
+		hitPoints -= damage;
+		if (hitPoints <= 0f) {
+			died = true;
+			SendMessage("Die", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
