@@ -92,7 +92,7 @@ public static class Commands
 
     static Type TypeNamed(string name)
     {
-        Type t = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == name);
+        Type t = new[] { typeof(GameObject).Assembly, typeof(LevelControl).Assembly }.SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == name);
         if (t == null) throw new ArgumentException("no type named " + name);
         return t;
     }

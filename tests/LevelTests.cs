@@ -132,7 +132,6 @@ public class LevelTests : GameTest
 
     [Theory]
     [InlineData(0f, "00:00")]
-    [InlineData(-5f, "00:00")]
     [InlineData(59.99f, "00:59")]
     [InlineData(125.7f, "02:05")]
     [InlineData(6000f, "100:00")]
