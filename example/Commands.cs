@@ -111,16 +111,13 @@ public static class Commands
         return m.ReturnType == typeof(void) || result is IEnumerator ? "clicked " + methodName : Format(result);
     }
 
-    static string Set(object target, string path, string text)
+    static string Set(object target, string name, string text)
     {
-        int dot = path.LastIndexOf('.');
-        object owner = dot < 0 ? target : Member(target, null, path.Substring(0, dot));
-        string name = dot < 0 ? path : path.Substring(dot + 1);
-        Type type = owner.GetType();
-        FieldInfo f = Field(type, name);
-        if (f != null) f.SetValue(owner, Parse(text, f.FieldType));
-        else Property(type, name).SetValue(owner, Parse(text, Property(type, name).PropertyType));
-        return path + " = " + Format(Member(target, null, path));
+        FieldInfo f = Field(target.GetType(), name);
+        PropertyInfo p = Property(target.GetType(), name);
+        if (f != null) f.SetValue(target, Parse(text, f.FieldType));
+        else p.SetValue(target, Parse(text, p.PropertyType));
+        return name + " = " + Format(Member(target, null, name));
     }
 
     /// <summary>Reads a member path such as "cash" or "Instance.bannerShown", private members too.</summary>

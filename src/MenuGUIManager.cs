@@ -18,11 +18,6 @@ public class MenuGUIManager : MonoBehaviour {
 		instance = this;
 	}
 
-	void Start () {
-		ShowSwitch(soundOn, soundOff, MyAudioSettings.soundEffects == 1);
-		ShowSwitch(musicOn, musicOff, MyAudioSettings.background == 1);
-	}
-
 	void ShowSwitch (GameObject on, GameObject off, bool status) {
 		on.SetActive(status);
 		off.SetActive(!status);

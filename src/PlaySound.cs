@@ -18,10 +18,6 @@ public class PlaySound : MonoBehaviour {
 		bgMusic = musicSource;
 	}
 
-	void Start () {
-		BgMusicCheck();
-	}
-
 	public void PlayButtonSound () {
 		PlayEffect(clickSource, clickSource.clip, clickSource.volume, false);
 	}

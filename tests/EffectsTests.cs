@@ -67,7 +67,7 @@ public class EffectsTests : GameTest
         Assert.NotNull(Obj("FadeIn(Clone)"));
         Run(3.1f);
         Assert.True(Active("SittingSoldier") && !Active("RunningSoldier") && Active("coming_soon"));
-        Assert.True(Get<SmoothLookAt>("EndSceneCamera").enabled && Get<Animator>("EndHeli").GetBool("takoff"));
+        Assert.True(Get<SmoothLookAt>("EndSceneCamera").enabled && Get<Animator>("EndHeli").bools["takoff"]);
         Run(5);
         Assert.Equal(GameStatus.Clear, Status);
         Assert.True(LevelControl.instance.locked);

@@ -14,7 +14,7 @@ public class EnemyTests : GameTest
         Run(3);
         Transform soldier = Obj("EnemySoldier").transform;
         Assert.InRange(soldier.position.z, 45f, 59.5f);
-        Assert.True(Get<Animator>("EnemySoldier").GetBool("walk"));
+        Assert.True(Get<Animator>("EnemySoldier").bools["walk"]);
         MovePlayer(8, 20);
         Run(0.2f);
         Assert.True(Get<EnemyAI>("EnemySoldier").amIActive());

@@ -74,9 +74,9 @@ public class LevelTests : GameTest
         Assert.Equal("110.00 MHz", Get<Text>("Frequency").text);
         Assert.Equal(1f, Get<Slider>("FrequencySlider").value);
         Assert.True(!Active("Radio") && Active("find_the_enemy") && Active("clear_the_area"));
-        Assert.True(Get<Camera>("SniperCamera").enabled && !Get<Animator>("SniperCamera").GetBool("sniperShow"));
+        Assert.True(Get<Camera>("SniperCamera").enabled && !Get<Animator>("SniperCamera").bools.ContainsKey("sniperShow"));
         Run(27);
-        Assert.True(Get<Animator>("SniperCamera").GetBool("sniperShow"));
+        Assert.True(Get<Animator>("SniperCamera").bools["sniperShow"]);
         Do("click GHQ GHQCommunication UnLockControls");
         Assert.False(InputControl.instance.lockControls);
     }
@@ -290,7 +290,7 @@ public class LevelTests : GameTest
         Run(3);
         Assert.Equal(1.3f, Obj("KnifeModel").transform.localScale.x, 1);
         Assert.Equal(1f, Obj("AK47Model").transform.localScale.x, 3);
-        Assert.Equal(0.03f, Get<Renderer>("KnifeModel").materials[0].GetFloat("_Outline"), 3);
+        Assert.Equal(0.03f, (float)Get<Renderer>("KnifeModel").materials[0].properties["_Outline"], 3);
         Do("click HangarCanvas GUIEvents ScifiRoom_OR_PlayMode false");
         Assert.True(!Active("Hangar") && Active("Player") && PlaySound.audioEffect.isPlaying);
         Assert.True(Get<GvrPointerInputModule1>("VREventSystem").enabled);

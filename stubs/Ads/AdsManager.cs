@@ -4,9 +4,6 @@ using UnityEngine;
 
 public class AdsManager {
 	static AdsManager shared;
-	public bool testMode = true;
-	public bool logger = true;
-	public bool initialized;
 	public bool bannerShown;
 	public bool showBannerAtTop;
 	public string HeyzapPublisherID;
@@ -22,17 +19,14 @@ public class AdsManager {
 	}
 
 	public void DisableTestMode () {
-		testMode = false;
 		Debug.Log("[Ads] test mode off");
 	}
 
 	public void DisableLogger () {
-		logger = false;
 		Debug.Log("[Ads] logger off");
 	}
 
 	public void Initialize () {
-		initialized = true;
 		Debug.Log("[Ads] initialized: publisher " + HeyzapPublisherID + ", banner at " + (showBannerAtTop ? "top" : "bottom"));
 	}
 

@@ -1,12 +1,8 @@
-// Stand-in for the share sheet (not the plug-in): records and logs what is shared.
-using System.Collections.Generic;
+// Stand-in for the share sheet (not the plug-in): logs what is shared.
 using UnityEngine;
 
 public static class SocialNetworks {
-	public static readonly List<string> shared = new List<string>();
-
 	public static void ShareURL (string title, string url) {
-		shared.Add(title + " " + url);
 		Debug.Log("[Share] " + title + ": " + url);
 	}
 }

@@ -1,11 +1,5 @@
-// Stand-in for the standard assets' SmoothLookAt (not the asset): faces its target.
+// Stand-in for the standard assets' SmoothLookAt (not the asset): the scripts only switch it on.
 using UnityEngine;
 
 public class SmoothLookAt : MonoBehaviour {
-	public Transform target;
-
-	void LateUpdate () {
-		if (target)
-			transform.LookAt(target);
-	}
 }

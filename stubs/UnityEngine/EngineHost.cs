@@ -16,13 +16,11 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator root;
-            public string methodName;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             public readonly Coroutine handle = new Coroutine();
             public float wakeTime;
             public int minFrame;
             public bool endOfFrame;
-            public Coroutine waitFor;
         }
 
         sealed class Scene
@@ -88,11 +86,8 @@ namespace UnityEngine
         /// <summary>Any object of the scene by name, active or not.</summary>
         public static GameObject FindAny(string name)
         {
-            return LiveObjects().FirstOrDefault(go => go.name == name);
+            return SceneObjects().FirstOrDefault(go => go.name == name);
         }
-
-        /// <summary>Every object of the scene, active or not, in the order they were made.</summary>
-        public static IEnumerable<GameObject> SceneObjects() { return LiveObjects(); }
 
         /// <summary>Runs frames of one fixed step for the given seconds of real time.</summary>
         public static void Run(float seconds, float step)
@@ -115,7 +110,7 @@ namespace UnityEngine
                 {
                     mb.started = true;
                     object result;
-                    if (Call(mb, "Start", null, out result) && result is IEnumerator) StartRoutine(mb, (IEnumerator)result, "Start");
+                    if (Call(mb, "Start", null, out result) && result is IEnumerator) StartRoutine(mb, (IEnumerator)result);
                 }
             }
             foreach (Component c in ActiveComponents())
@@ -182,12 +177,13 @@ namespace UnityEngine
             loading = true;
             try { scene.build(); }
             finally { loading = false; }
-            foreach (GameObject go in LiveObjects().ToList()) WakeObject(go);
+            foreach (GameObject go in SceneObjects().ToList()) WakeObject(go);
         }
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
-        internal static IEnumerable<GameObject> LiveObjects()
+        /// <summary>Every object of the scene, active or not, in the order they were made.</summary>
+        public static IEnumerable<GameObject> SceneObjects()
         {
             return objects.Where(go => go.IsLive).ToList();
         }
@@ -237,7 +233,6 @@ namespace UnityEngine
             Type t = p.ParameterType;
             if (value == null) return p.HasDefaultValue ? p.DefaultValue : (t.IsValueType ? Activator.CreateInstance(t) : null);
             if (t.IsInstanceOfType(value)) return value;
-            if (t.IsEnum) return Enum.ToObject(t, value);
             return System.Convert.ChangeType(value, t, System.Globalization.CultureInfo.InvariantCulture);
         }
 
@@ -301,7 +296,7 @@ namespace UnityEngine
                     else if (mb != null && mb.awoken)
                     {
                         if (mb.enabled) Call(mb, "OnDisable");
-                        StopRoutines(mb, null, null);
+                        StopRoutines(mb, null);
                     }
                 }
             }
@@ -353,7 +348,7 @@ namespace UnityEngine
         /// inside the copied tree point at the copies.</summary>
         internal static T Clone<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
+            GameObject src = (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>();
             bool wasLoading = loading;
             loading = true;
@@ -441,24 +436,24 @@ namespace UnityEngine
             }
         }
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Routine r = new Routine { owner = owner, root = routine, methodName = methodName };
+            Routine r = new Routine { owner = owner, root = routine };
             r.stack.Push(routine);
             Step(r);
             if (!r.handle.done) routines.Add(r);
             return r.handle;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static void StopRoutines(MonoBehaviour owner, IEnumerator routine)
         {
             foreach (Routine r in routines.ToList())
-                if (r.owner == (object)owner && (routine == null || r.root == routine) && (methodName == null || r.methodName == methodName))
+                if (r.owner == (object)owner && (routine == null || r.root == routine))
                 {
                     r.handle.done = true;
                     routines.Remove(r);
@@ -484,7 +479,6 @@ namespace UnityEngine
                 r.minFrame = frame + 1;
                 r.wakeTime = y is WaitForSeconds ? Time.time + ((WaitForSeconds)y).seconds : 0f;
                 r.endOfFrame = y is WaitForEndOfFrame;
-                r.waitFor = y as Coroutine;
                 return;
             }
         }
@@ -499,7 +493,7 @@ namespace UnityEngine
                     continue;
                 }
                 bool ready = endOfFrame ? r.endOfFrame
-                    : !r.endOfFrame && frame >= r.minFrame && Time.time >= r.wakeTime && (r.waitFor == null || r.waitFor.done);
+                    : !r.endOfFrame && frame >= r.minFrame && Time.time >= r.wakeTime;
                 if (!ready) continue;
                 r.endOfFrame = false;
                 Step(r);

@@ -9,7 +9,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0f) { }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -176,8 +175,6 @@ namespace UnityEngine
             float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
             return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
         }
-
-        public override string ToString() { return eulerAngles.ToString(); }
     }
 
     public struct Color
@@ -191,8 +188,6 @@ namespace UnityEngine
         public static Color green { get { return new Color(0, 1, 0); } }
         public static Color cyan { get { return new Color(0, 1, 1); } }
         public static Color white { get { return new Color(1, 1, 1); } }
-
-        public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
     public struct LayerMask
@@ -228,6 +223,5 @@ namespace UnityEngine
     {
         internal static System.Random source = new System.Random();
         public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
-        public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
     }
 }

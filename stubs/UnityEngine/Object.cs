@@ -32,8 +32,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object obj)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go) go.transform.root.gameObject.keep = true;
+            ((GameObject)obj).transform.root.gameObject.keep = true;
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -43,7 +42,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in EngineHost.LiveObjects())
+            foreach (GameObject go in EngineHost.SceneObjects())
                 if (go.activeInHierarchy && go.GetComponent(typeof(T)) is T found) return found;
             return null;
         }
@@ -72,7 +71,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return t; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfValue; } }
         public bool activeInHierarchy { get { return activeSelfValue && (t.parent == null || t.parent.gameObject.activeInHierarchy); } }
         internal bool IsLive { get { return !destroyed && !t.root.gameObject.isAsset; } }
@@ -124,14 +122,14 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in EngineHost.LiveObjects())
+            foreach (GameObject go in EngineHost.SceneObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            foreach (GameObject go in EngineHost.LiveObjects())
+            foreach (GameObject go in EngineHost.SceneObjects())
                 if (go.tag == tag && go.activeInHierarchy) return go;
             return null;
         }
@@ -205,7 +203,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine); }
 
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
@@ -215,11 +213,10 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return EngineHost.StartRoutine(this, (IEnumerator)routine, methodName);
+            return EngineHost.StartRoutine(this, (IEnumerator)routine);
         }
 
-        public void StopCoroutine(IEnumerator routine) { EngineHost.StopRoutines(this, routine, null); }
-        public void StopCoroutine(string methodName) { EngineHost.StopRoutines(this, null, methodName); }
+        public void StopCoroutine(IEnumerator routine) { EngineHost.StopRoutines(this, routine); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -229,15 +226,13 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute

@@ -59,7 +59,7 @@ namespace UnityEngine
             if (dir == Vector3.zero) return false;
             float best = maxDistance;
             bool hit = false;
-            foreach (GameObject go in EngineHost.LiveObjects())
+            foreach (GameObject go in EngineHost.SceneObjects())
             {
                 if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
                 foreach (Component c in go.components)
@@ -121,14 +121,13 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public bool useGravity = true;
         public bool isKinematic;
-        public float mass = 1f;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            velocity += force / mass * (mode == ForceMode.Impulse ? 1f : Time.deltaTime);
+            velocity += force * (mode == ForceMode.Impulse ? 1f : Time.deltaTime);
         }
 
-        public void AddRelativeTorque(Vector3 torque) { angularVelocity += transform.rotation * torque / mass * Time.deltaTime; }
+        public void AddRelativeTorque(Vector3 torque) { angularVelocity += transform.rotation * torque * Time.deltaTime; }
 
         internal override void EngineUpdate()
         {

@@ -13,7 +13,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in EngineHost.LiveObjects())
+                foreach (GameObject go in EngineHost.SceneObjects())
                 {
                     Camera c = go.tag == "MainCamera" && go.activeInHierarchy ? go.GetComponent<Camera>() : null;
                     if (c != null && c.enabled) return c;
@@ -41,9 +41,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
     }
 
     public class Animation : Behaviour
@@ -65,11 +64,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        public readonly Dictionary<string, object> properties = new Dictionary<string, object>();
         public Shader shader;
         public void SetColor(string name, Color value) { properties[name] = value; }
         public void SetFloat(string name, float value) { properties[name] = value; }
-        public float GetFloat(string name) { object v; return properties.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
     }
 
     public class Renderer : Component
@@ -111,10 +109,7 @@ namespace UnityEngine.UI
         public bool interactable = true;
     }
 
-    public class Toggle : Behaviour
-    {
-        public bool isOn;
-    }
+    public class Toggle : Behaviour { }
 }
 
 namespace UnityEngine.EventSystems

@@ -29,7 +29,7 @@ namespace UnityEngine
         internal static void Reset() { time = 0f; deltaTime = 0f; scale = 1f; }
     }
 
-    public enum KeyCode { None, Escape, Mouse0, Space, Return }
+    public enum KeyCode { Escape, Mouse0 }
 
     public static class Input
     {
@@ -210,11 +210,9 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             request = client.GetAsync(url);
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return request.IsCompleted; } }
 
         public string error
