@@ -113,6 +113,8 @@ public static class Commands
 
     static string Set(object target, string name, string text)
     {
+        int dot = name.LastIndexOf('.');
+        if (dot > 0) { target = Member(target, null, name.Substring(0, dot)); name = name.Substring(dot + 1); }
         FieldInfo f = Field(target.GetType(), name);
         PropertyInfo p = Property(target.GetType(), name);
         if (f != null) f.SetValue(target, Parse(text, f.FieldType));

@@ -219,7 +219,7 @@ public static class Scenes
         Fill(Obj("Inventory").AddComponent<Inventory>());
         Obj("Spinner").AddComponent<Spin>().desiredAxis = Spin.DesiredAxis.Y;
         GameObject shine = Obj("Shine");
-        for (int i = 1; i <= 3; i++) Obj("Sparkle" + i, shine);
+        for (int i = 1; i <= 3; i++) Obj("Sparkle" + i, shine, false);
         shine.AddComponent<ShineEffect>();
         FollowTransformUI follow = Obj("FollowUI").AddComponent<FollowTransformUI>();
         follow.targetTransform = cam.transform;

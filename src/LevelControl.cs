@@ -280,6 +280,7 @@ public class LevelControl : MonoBehaviour {
     /// </summary>
     public void MenuButton_Click(bool level)
     {        
+        FPSPlayer.reviveCounter = 0;
         StartCoroutine(UpdateAdsStatusAds());
     }
 

@@ -11,7 +11,11 @@ public class LevelController : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 	}
 
+	/// <summary>
+	/// The loaded level starts with time running, also when called from the pause view.
+	/// </summary>
 	public void LoadEnvPlusLevel (int index) {
+		Time.timeScale = 1;
 		Application.LoadLevel(index);
 	}
 }

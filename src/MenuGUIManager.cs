@@ -18,6 +18,15 @@ public class MenuGUIManager : MonoBehaviour {
 		instance = this;
 	}
 
+	/// <summary>
+	/// Shows the saved settings on the switches and starts the music, as LevelControl does in a level.
+	/// </summary>
+	void Start () {
+		ShowSwitch(soundOn, soundOff, MyAudioSettings.soundEffects == 1);
+		ShowSwitch(musicOn, musicOff, MyAudioSettings.background == 1);
+		PlaySound.BgMusicCheck();
+	}
+
 	void ShowSwitch (GameObject on, GameObject off, bool status) {
 		on.SetActive(status);
 		off.SetActive(!status);

@@ -26,8 +26,9 @@ public class SniperAI : MonoBehaviour {
 		if (status == GameStatus.Playing) {
 			if (!isDead) {
 				float distance = GetDistance();
-				// Once the player moves past listenDistance, the sniper stops acting. It only
-				// resumes after a new sighting, and GotActive is ignored while dead.
+				// Once the player moves past listenDistance, the sniper stops acting until the player
+				// comes back within it; an inactive sniper looks along its ray, and GotActive is
+				// ignored while dead.
 				if (isActive && distance < listenDistance && !isDead) {
 					if (distance > attackDistance && canChase) {
 						chase();

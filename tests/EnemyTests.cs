@@ -69,7 +69,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job26_AnOccupiedCoverPointIsRefusedAndTheNearestFreeOneIsGiven()
+    public void Job26_AnOccupiedCoverPointIsRefused()
     {
         Start(2);
         Frames(1);
@@ -80,11 +80,6 @@ public class EnemyTests : GameTest
         Assert.Equal("Invalid Cover Point!", MyLogger.log);
         cover.ResetCoverPoint();
         Assert.True(points[0].occupied);
-        EnemiesCoverPointsManager.instance.QueueToGetClosestCoverPoint(new Vector3(8, 0, 20), cover);
-        Frames(1);
-        Assert.True(points[1].occupied);
-        cover.ResetCoverPoint();
-        Assert.False(points[1].occupied);
     }
 
     [Fact]

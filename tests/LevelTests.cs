@@ -130,17 +130,6 @@ public class LevelTests : GameTest
         Assert.True(LevelControl.instance.GameStatusChange(GameStatus.Pause));
     }
 
-    [Theory]
-    [InlineData(0f, "00:00")]
-    [InlineData(59.99f, "00:59")]
-    [InlineData(125.7f, "02:05")]
-    [InlineData(6000f, "100:00")]
-    public void Job15_TimeStrings(float seconds, string text)
-    {
-        Play();
-        Assert.Equal(text, LevelControl.instance.GetTimeString(seconds));
-    }
-
     [Fact]
     public void Job16_PauseViewFreezesAndResumeRestoresTheGazeModule()
     {
@@ -239,6 +228,8 @@ public class LevelTests : GameTest
         Do("click HangarCanvas GUIEvents ClimbNow");
         Do("click HangarCanvas GUIEvents placeBomb");
         Assert.True(CameraClimber.climbNow && GUIEvents.instance.place);
+        Run(2);
+        Assert.Equal("02:13", hud.txt_Timer.text);
     }
 
     [Fact]
@@ -296,10 +287,13 @@ public class LevelTests : GameTest
         Assert.True(Get<GvrPointerInputModule1>("VREventSystem").enabled);
 
         FPSPlayer.reviveCounter = 1;
+        Do("press Escape");
+        Frames(2);
         Do("click HangarCanvas GUIEvents Restart");
         Assert.Equal(0, FPSPlayer.reviveCounter);
         Frames(1);
         Assert.Equal(2, Application.loadedLevel);
+        Assert.Equal(1f, Time.timeScale);
         FPSPlayer.reviveCounter = 1;
         Do("click HangarCanvas GUIEvents GotoMenu true");
         Frames(1);

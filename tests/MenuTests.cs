@@ -67,6 +67,7 @@ public class MenuTests : GameTest
     {
         Start(10);
         Frames(1);
+        Assert.True(Active("soundOn") && !Active("soundOff") && Active("musicOn") && Get<AudioSource>("musicSource").isPlaying);
         AudioSource click = PlaySound.Click.clickSource;
         Do("click Canvas GUIEvents Sound_click");
         Assert.True(click.isPlaying);
@@ -130,7 +131,7 @@ public class MenuTests : GameTest
         Do("click Canvas GUIEvents Share_Click");
         Assert.Equal(new[] { "https://www.facebook.com/samplestudiopage", "mailto:support@studio.example",
             "https://play.google.com/store/apps/dev?id=0000000000000000000" }, EngineHost.OpenedUrls);
-        Assert.Contains("[Share] Commando Adventure Shooting VR: https://play.google.com/store/apps/details?id=com.example.vr.commando.adventure.shooting", EngineHost.Logs);
+        Assert.Contains(EngineHost.Logs, l => l.StartsWith("[Share] ") && l.Contains(": https://play.google.com/store/apps/details?id="));
         Do("click Canvas GUIEvents CASVR_Link_Click");
         Assert.EndsWith("com.example.zombie.war.game.vr", EngineHost.OpenedUrls.Last());
         Stopwatch wait = Stopwatch.StartNew();

@@ -49,6 +49,17 @@ public class ShopTests : GameTest
         Assert.Equal(0f, GameScores.instance.cash);
     }
 
+    [Theory]
+    [InlineData(0f, "00:00")]
+    [InlineData(59.99f, "00:59")]
+    [InlineData(125.7f, "02:05")]
+    [InlineData(6000f, "100:00")]
+    public void Job17_TimeStrings(float seconds, string text)
+    {
+        Play();
+        Assert.Equal(text, LevelControl.instance.GetTimeString(seconds));
+    }
+
     [Fact]
     public void Job18_UpgradesRaiseTheGunsAndThePrices()
     {

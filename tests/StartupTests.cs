@@ -135,7 +135,6 @@ public class StartupTests : GameTest
     {
         foreach (string end in new[] { "skipped", "failed", "cross" })
         {
-            FPSPlayer.reviveCounter = 0;
             Play();
             Player.ApplyDamage(5000);
             if (end == "cross") Do("click HangarCanvas GUIEvents CrossVideoDialog");
@@ -147,6 +146,8 @@ public class StartupTests : GameTest
             }
             Assert.True(Player.dead);
             Assert.Equal(GameStatus.Failed, Status);
+            Run(3.2f);
+            Assert.Equal(0, FPSPlayer.reviveCounter);
         }
     }
 
