@@ -395,7 +395,7 @@ public static class Scenes
         guard.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
         guard.AddComponent<NavMeshAgent>();
         guard.AddComponent<GuardAI>();
-        Gun(guard);
+        Gun(guard, gunDrop);
         GameObject crate = Obj("Crate", enemies);
         crate.transform.position = new Vector3(33, 0, 0);
         BoxCollider cube = Obj("Cube", crate).AddComponent<BoxCollider>();
@@ -408,7 +408,7 @@ public static class Scenes
         GameObject sniper = Enemy("EnemySniper", tower, new Vector3(-30, 0, 0), -90);
         sniper.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
         sniper.AddComponent<SniperAI>();
-        Gun(sniper);
+        Gun(sniper, gunDrop);
 
         BoxCollider wall = Obj("Wall").AddComponent<BoxCollider>();
         wall.transform.position = new Vector3(0, 1.5f, 30);
@@ -431,11 +431,14 @@ public static class Scenes
         return enemy;
     }
 
-    static void Gun(GameObject enemy)
+    static void Gun(GameObject enemy, GameObject gunDrop)
     {
         EnemyAttack1 attack = enemy.AddComponent<EnemyAttack1>();
         attack.bulletTracer = Obj(enemy.name + "Tracer", enemy).AddComponent<ParticleEmitter>();
         attack.muzzle = Obj(enemy.name + "Muzzle", enemy, false);
+        ThrowWeapon thrower = enemy.AddComponent<ThrowWeapon>();
+        thrower.weapon = gunDrop;
+        thrower.disableWeapon = Obj(enemy.name + "Gun", enemy);
     }
 
     static void EndScene(Camera camera, AudioListener listener, GameObject radar, GameObject fade, GameObject enemies)

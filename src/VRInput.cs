@@ -20,8 +20,8 @@ public class VRInput : MonoBehaviour {
 	void OnEnable () {
 		checkforTut = false;
 		instance = this;
-		// Backdates the last click so the first toggle after enabling is accepted right away.
-		lastClickTime = Time.time - clickDelay;
+		// Backdates the last clicks so the first toggle after enabling is accepted right away.
+		lastClickTime = lastWalkClickTime = Time.time - clickDelay;
 		Init();
 	}
 

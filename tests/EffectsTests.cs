@@ -10,23 +10,32 @@ public class EffectsTests : GameTest
     public void Job29_VrTogglesWaitAndOneShotValuesFallBack()
     {
         Play();
-        Run(1.5f);
         VRInput input = VRInput.instance;
+        Transform player = Player.transform;
         input.ToggleWalk();
         input.ToggleWalk();
-        Assert.Equal(1f, input.walkForward.Value);
+        Run(1f);
+        Assert.Equal(4f, player.position.z, 1);
         input.ToggleSprint();
         Assert.True(input.sprint.Value);
         Assert.False(input.sprint.Value);
         input.ToggleMap();
         Assert.False(input.showMap.Value);
-        Run(1.6f);
-        Assert.True(input.autoSprint.Value);
+        Run(0.6f);
+        Assert.True(input.autoSprint.Value && InputControl.instance.sprint);
+        input.ToggleWalk();
+        Frames(1);
+        Vector3 stopped = player.position;
+        Run(0.5f);
+        Assert.Equal(stopped, player.position);
+        Run(1f);
         input.ToggleMap();
-        Assert.True(input.showMap.Value && input.showMap.Value);
+        Frames(2);
+        Assert.True(IndicatorDistance.isShowingMap);
         Run(1.6f);
         input.ToggleZoom();
         Frames(1);
+        Assert.True(InputControl.instance.zoomHold);
         StereoController stereo = Get<StereoController>("MainCamera");
         Assert.True(stereo.keepStereoUpdated);
         Run(0.6f);

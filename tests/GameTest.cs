@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
         MyAudioSettings.background = 1;
         GUIEvents.GamepadOn = true;
         instructionManager.showInstruction = true;
+        IndicatorDistance.isShowingMap = false;
     }
 
     public void Dispose() { File.Delete(prefs); }

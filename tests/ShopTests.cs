@@ -24,26 +24,34 @@ public class ShopTests : GameTest
     {
         Saved("GameCash", 100f);
         Play();
+        Do("click VRInput VRInput ToggleNextWeapon");
+        Do("set FPSPlayer Transform position 26,0,0");
+        // Three shots in the guard's body, one in its head that kills it, one that misses.
+        foreach (string aim in new[] { "0,90,0", "0,90,0", "0,90,0", "-4,90,0", "0,0,0" })
+        {
+            Do("set MainCamera Transform eulerAngles " + aim);
+            Do("press Mouse0");
+            Run(0.3f);
+        }
+        Assert.Equal("25/90", GUIUpdatePlayMode.instance.txt_ammo.text);
+        Assert.False(Active("GuardGun"));
         GameScores scores = GameScores.instance;
-        scores.kills = 4;
-        scores.headshots = 1;
-        scores.hits = 3;
-        scores.fired = 4;
         Do("click LevelControl LevelControl GameStatusChange Failed");
-        Assert.Equal(new[] { "4", "1", "75.00%", "00:00", "01" }, new[] { scores.FailedkillsText.text,
+        Assert.Equal(new[] { "1", "1", "80.00%", "00:02", "01" }, new[] { scores.FailedkillsText.text,
             scores.FailedheadshotsText.text, scores.FailedAccuracyText.text, scores.FailedTimeText.text, scores.FailedMissionText.text });
-        Assert.Equal(310f, scores.cash);
-        Assert.Equal("310", scores.PasueCashText.text);
+        Assert.Equal(204f, scores.cash);
+        Assert.Equal("204", scores.PasueCashText.text);
         Play();
-        Assert.Equal(310f, GameScores.instance.cash);
+        Assert.Equal(204f, GameScores.instance.cash);
     }
 
     [Fact]
     public void Job17_NothingFiredGivesNoAccuracyAndNoCash()
     {
         Play(4);
-        GameScores.instance.kills = 3;
+        Do("click Guard CharacterDamage ApplyDamage 100");
         Do("click LevelControl LevelControl GameStatusChange Clear");
+        Assert.Equal("1", GameScores.instance.CompletekillsText.text);
         Assert.Equal("0.00%", GameScores.instance.CompleteAccuracyText.text);
         Assert.Equal("03", GameScores.instance.CompleteMissionText.text);
         Assert.Equal(0f, GameScores.instance.cash);

@@ -1,5 +1,5 @@
-// Stand-in for the first-person shooter kit's CharacterDamage (not the kit): an enemy's health; its
-// scripts receive the "Die" message once.
+// Stand-in for the first-person shooter kit's CharacterDamage (not the kit): an enemy's health; when
+// it dies, once, GameScores counts the kill and its scripts receive the "Die" message.
 using UnityEngine;
 
 public class CharacterDamage : MonoBehaviour {
@@ -13,6 +13,7 @@ public class CharacterDamage : MonoBehaviour {
 		hitPoints -= damage;
 		if (hitPoints <= 0f) {
 			died = true;
+			GameScores.instance.kills++;
 			SendMessage("Die", SendMessageOptions.DontRequireReceiver);
 		}
 	}

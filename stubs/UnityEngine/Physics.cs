@@ -10,6 +10,23 @@ namespace UnityEngine
         public Vector3 center;
 
         internal virtual Vector3 Size { get { return Vector3.one; } }
+
+        /// <summary>The box the collider stands for, in world space.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.TransformPoint(center), Vector3.Scale(Size, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))));
+            }
+        }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 min { get { return center - size * 0.5f; } }
     }
 
     public class BoxCollider : Collider
@@ -66,11 +83,10 @@ namespace UnityEngine
                 {
                     Collider col = c as Collider;
                     if (col == null || !col.enabled) continue;
-                    Vector3 half = Vector3.Scale(col.Size, Abs(col.transform.lossyScale)) * 0.5f;
-                    Vector3 mid = col.transform.TransformPoint(col.center);
+                    Bounds box = col.bounds;
                     float t;
                     Vector3 normal;
-                    if (Intersect(origin - mid, dir, half, out t, out normal) && t <= best)
+                    if (Intersect(origin - box.center, dir, box.size * 0.5f, out t, out normal) && t <= best)
                     {
                         best = t;
                         hit = true;
@@ -80,8 +96,6 @@ namespace UnityEngine
             }
             return hit;
         }
-
-        static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
 
         static bool Intersect(Vector3 o, Vector3 d, Vector3 half, out float tEnter, out Vector3 normal)
         {
