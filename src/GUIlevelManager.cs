@@ -59,7 +59,7 @@ public class GUIlevelManager : MonoBehaviour {
 			}
 	}
 
-	void Updates () {
+	void Update () {
 		//enable a play button only if there is a valid level selected
 		play.interactable = (selectedLevelIndex != -1)? true:false;
 	}		

@@ -6,6 +6,7 @@ public class LateUpdateCameraFar : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	    cam = GetComponent<Camera>();
+	    StartCoroutine(LateUpdater());
 	}
 
 	// Update is called once per frame

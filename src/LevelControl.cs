@@ -572,7 +572,7 @@ public class LevelControl : MonoBehaviour {
             }            
 			Time.timeScale = 0;
         }
-        else
+        else if (!pause)
         {
             if (pausedTime > 0)
             {
@@ -585,7 +585,7 @@ public class LevelControl : MonoBehaviour {
         }
     }
 
-    void OnApplicationPauses(bool pauseStatus)
+    void OnApplicationPause(bool pauseStatus)
     {
         if (pauseStatus)
         {

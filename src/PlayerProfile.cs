@@ -167,8 +167,7 @@ public class PlayerProfile : MonoBehaviour
 		PlayerPrefs.SetFloat(healthHitpointsString,healthHitpoints);
 		PlayerPrefs.SetFloat(barrelBulletsString,barrelBullets);
 		PlayerPrefs.SetInt(BarrelBulletsStatusString,(BarrelBulletsStatus)?1:0);
-		// Saves the weapon currently held, read from pw, rather than lastWeaponIndex.
-		PlayerPrefs.SetInt(LastWeaponIndexString,pw.currentWeapon);
+		PlayerPrefs.SetInt(LastWeaponIndexString,lastWeaponIndex);
 		PlayerPrefs.Save();
 	}
 	

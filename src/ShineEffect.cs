@@ -38,10 +38,10 @@ public class ShineEffect : MonoBehaviour
 	public void NextTarget(){
 		
 		objs[currentIndex].gameObject.SetActive(false);
-		int tempIndex = (int)Random.Range(0f,objs.Length);
+		int tempIndex = Random.Range(0,objs.Length);
 		// Repeats until the pick differs from the child just shown.
 		while(tempIndex == currentIndex){
-			tempIndex = (int)Random.Range(0f,objs.Length);
+			tempIndex = Random.Range(0,objs.Length);
 		}
 		currentIndex = tempIndex;
 		scaleLerp = Vector3.one;

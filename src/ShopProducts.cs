@@ -23,7 +23,9 @@ public class ShopProducts : MonoBehaviour {
 		// Looks up the weapon holder by the "gun" tag first, then falls back to the weapon object
 		// held by the main camera's CameraKick.
 		if(!playerWeapons){
-			playerWeapons=GameObject.FindGameObjectWithTag("gun").GetComponent<PlayerWeapons>();
+			GameObject gun=GameObject.FindGameObjectWithTag("gun");
+			if(gun)
+				playerWeapons=gun.GetComponent<PlayerWeapons>();
 
 			if(!playerWeapons){
 				playerWeapons=Camera.main.transform.GetComponent<CameraKick>().weaponObj.GetComponent<PlayerWeapons>();

@@ -22,7 +22,7 @@ public class SwitchFrequency : MonoBehaviour {
 		// loop never ends.
 		while (startValue < finalValue) {
 			startValue += speed;
-			txt.text = "" + startValue + ".00 MHz";
+			txt.text = startValue.ToString("F2") + " MHz";
 			loading.value = startValue / finalValue;
 			yield return new WaitForSeconds(0.01f);
 		}

@@ -69,7 +69,7 @@ public class VRInput : MonoBehaviour {
 	}
 	void LateUpdate ()  {
 		// Auto-sprint turns on only after the player has walked continuously for at least
-		// clickDelay (1.5 s) since the last walk toggle.
+		// clickDelay (1.5 s) since the last walk toggle or look-down start.
 		autoSprint.Value = (walkForward.Value == 1f && Time.time - lastWalkClickTime >= clickDelay);
 	}
 	public void ToggleWalk () {	
@@ -92,6 +92,7 @@ public class VRInput : MonoBehaviour {
 			}
 		}
 		walkForward.Value = 1f;
+		lastWalkClickTime = Time.time;
 	}
 
 	private void hidetut () {

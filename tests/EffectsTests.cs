@@ -50,6 +50,8 @@ public class EffectsTests : GameTest
         Do("click Canvas GUIEvents StartDemoGamePlay");
         VRInput.instance.StartWalk();
         Assert.Equal("Look Up to Stop", VRInput.instance.guideText.text);
+        Frames(1);
+        Assert.False(VRInput.instance.autoSprint.Value);
         VRInput.instance.StopWalk();
         Run(2.1f);
         Assert.False(Active("guideText"));

@@ -170,6 +170,10 @@ public class LevelTests : GameTest
         Assert.Equal(1.5f, Get<GvrPointerInputModule1>("VREventSystem").clickTime);
         Assert.True(Time.timeScale > 0 && GvrViewer.Instance.VRModeEnabled);
         Assert.False(AdsManager.Instance.bannerShown);
+        Do("press Escape");
+        Frames(2);
+        Player.ApplyDamage(5000);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]

@@ -143,6 +143,20 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void Job19_WithoutAGunTagTheShopTakesTheCameraKicksWeapons()
+    {
+        Saved("GameCash", 2000f);
+        Start(2);
+        Do("set Weapons GameObject tag Untagged");
+        Run(0.1f);
+        Do("click GameStart GameStartManger standupEnded");
+        Do("click Weapons PlayerWeapons SelectWeapon 5 true");
+        OpenShop();
+        Do("click Shop ShopLockManager itemsSwitch");
+        Assert.Equal("Done!", Buy("ItemsList", 3));
+    }
+
+    [Fact]
     public void Job21_TheProfileLoadsAtStartAndIsSavedOnFail()
     {
         Saved("Weapon5Ammo", 77);
@@ -157,6 +171,9 @@ public class ShopTests : GameTest
         Do("click LevelControl LevelControl GameStatusChange Failed");
         Assert.Equal(1800f, PlayerPrefs.GetFloat("PlayerHealth"));
         Assert.Equal(50, PlayerPrefs.GetInt("Weapon5Ammo"));
+        Assert.Equal(5, PlayerPrefs.GetInt("LastWeaponIndex"));
+        Do("click Weapons PlayerWeapons SelectWeapon 4 true");
+        Do("click PlayerProfile PlayerProfile UpdatePrefs");
         Assert.Equal(5, PlayerPrefs.GetInt("LastWeaponIndex"));
     }
 

@@ -223,5 +223,6 @@ namespace UnityEngine
     {
         internal static System.Random source = new System.Random();
         public static float Range(float min, float max) { return min + (float)source.NextDouble() * (max - min); }
+        public static int Range(int min, int max) { return source.Next(min, max); }
     }
 }
