@@ -516,7 +516,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// Fills each empty public field that no job looks at with a blank placeholder named after it:
+    /// Fills each public field left empty with a blank placeholder named after it:
     /// an inactive child for a GameObject, a child with the engine's component for a component
     /// (Text, Image, AudioSource ...), an empty asset for a sprite, clip or shader.
     /// </summary>

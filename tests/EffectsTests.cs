@@ -3,11 +3,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 29 to 31: VR input, the end of the mission and the scene effects.</summary>
+/// <summary>VR input, the end of the mission and the scene effects.</summary>
 public class EffectsTests : GameTest
 {
     [Fact]
-    public void Job29_VrTogglesWaitAndOneShotValuesFallBack()
+    public void VrTogglesWaitAndOneShotValuesFallBack()
     {
         Play();
         VRInput input = VRInput.instance;
@@ -43,7 +43,7 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void Job29_TheLookDownTutorialEndsSaved()
+    public void TheLookDownTutorialEndsSaved()
     {
         Start(10);
         Do("gamepad Pad");
@@ -59,7 +59,7 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void Job30_TheEndSceneFliesOutAndClearsTheMission()
+    public void TheEndSceneFliesOutAndClearsTheMission()
     {
         Play();
         Do("activate GameEnd");
@@ -87,7 +87,7 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void Job31_SpinShineFollowAndTheEye()
+    public void SpinShineFollowAndTheEye()
     {
         Play();
         Transform spinner = Obj("Spinner").transform;
@@ -117,7 +117,7 @@ public class EffectsTests : GameTest
     }
 
     [Fact]
-    public void Job31_BombsStayWithinNoneAndTheTotal()
+    public void BombsStayWithinNoneAndTheTotal()
     {
         Play();
         for (int i = 0; i < 8; i++) Do("click Inventory Inventory AddBomb");

@@ -1,14 +1,14 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 26 to 28: the soldier, the guard and the sniper, and an enemy's death.</summary>
+/// <summary>The soldier, the guard and the sniper, and an enemy's death.</summary>
 public class EnemyTests : GameTest
 {
     static void MovePlayer(float x, float z) { Player.transform.position = new Vector3(x, 0, z); }
     static bool Awake(string enemy, string ai) { return Do("show " + enemy + " " + ai + " isActive") == "True"; }
 
     [Fact]
-    public void Job26_TheSoldierPatrolsSeesChasesTakesCoverFiresAndReloads()
+    public void TheSoldierPatrolsSeesChasesTakesCoverFiresAndReloads()
     {
         Play();
         Run(3);
@@ -43,7 +43,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job26_SightNeedsTheConeTheRangeAndAClearLine()
+    public void SightNeedsTheConeTheRangeAndAClearLine()
     {
         Start(2);
         Frames(1);
@@ -59,7 +59,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job26_APlayerWithinThreeUnitsWakesTheSoldierUnseen()
+    public void APlayerWithinThreeUnitsWakesTheSoldierUnseen()
     {
         Play();
         MovePlayer(0, 62.5f);
@@ -69,7 +69,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job26_AnOccupiedCoverPointIsRefused()
+    public void AnOccupiedCoverPointIsRefused()
     {
         Start(2);
         Frames(1);
@@ -83,7 +83,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job27_TheGuardWakesOnItsRayBreaksTheCrateFiresAndReloads()
+    public void TheGuardWakesOnItsRayBreaksTheCrateFiresAndReloads()
     {
         Play();
         MovePlayer(36, 0);
@@ -106,7 +106,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job27_TheSniperWakesOnItsTowerRayChasesAndFires()
+    public void TheSniperWakesOnItsTowerRayChasesAndFires()
     {
         Play();
         MovePlayer(-45, 0);
@@ -122,7 +122,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void Job28_ADeadSoldierThrowsItsWeapon()
+    public void ADeadSoldierThrowsItsWeapon()
     {
         Play();
         Do("click EnemySoldier CharacterDamage ApplyDamage 100");

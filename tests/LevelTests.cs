@@ -2,11 +2,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12 to 16 and 20 to 25: a level's intro, start, briefing, status, pause, HUD and hangar.</summary>
+/// <summary>A level's intro, start, briefing, status, pause, HUD and hangar.</summary>
 public class LevelTests : GameTest
 {
     [Fact]
-    public void Job12_TheIntroRunsToTheLevelStart()
+    public void TheIntroRunsToTheLevelStart()
     {
         Start(2);
         Frames(1);
@@ -28,7 +28,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job12_SkipEndsTheIntroAndTheStandUp()
+    public void SkipEndsTheIntroAndTheStandUp()
     {
         Start(2);
         Frames(1);
@@ -38,7 +38,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job13_TheLevelStartBeginsPlay()
+    public void TheLevelStartBeginsPlay()
     {
         Start(2);
         Frames(1);
@@ -64,7 +64,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job14_TheRadioCountsUpThenTheBriefingAndTheSniperCamera()
+    public void TheRadioCountsUpThenTheBriefingAndTheSniperCamera()
     {
         Play();
         Do("activate Radio");
@@ -82,7 +82,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job15_PauseRestartFailAndClear()
+    public void PauseRestartFailAndClear()
     {
         Play();
         Assert.True(PlaySound.Click.musicSource.isPlaying);
@@ -116,7 +116,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job15_StatusChangesAreRefused()
+    public void StatusChangesAreRefused()
     {
         Play();
         Assert.False(LevelControl.instance.GameStatusChange(GameStatus.Playing));
@@ -131,7 +131,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job16_PauseViewFreezesAndResumeRestoresTheGazeModule()
+    public void PauseViewFreezesAndResumeRestoresTheGazeModule()
     {
         Play();
         int interstitials = Heyzap.HZInterstitialAd.shown;
@@ -177,7 +177,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job20_LowHealthAtStartOpensRecovery()
+    public void LowHealthAtStartOpensRecovery()
     {
         Saved("GameCash", 500f);
         Start(2);
@@ -197,7 +197,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job22_TheHudFollowsThePlayer()
+    public void TheHudFollowsThePlayer()
     {
         Play();
         Do("click Weapons PlayerWeapons SelectWeapon 5 true");
@@ -237,7 +237,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job23_HealthSpritesArmourAndOverlay()
+    public void HealthSpritesArmourAndOverlay()
     {
         Play();
         HealthScript health = HealthScript.instance;
@@ -260,7 +260,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job24_MarkersShowNearOrOnTheMap()
+    public void MarkersShowNearOrOnTheMap()
     {
         Play();
         Frames(1);
@@ -275,7 +275,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void Job25_HangarAndPlayModeSwitch()
+    public void HangarAndPlayModeSwitch()
     {
         Play();
         Get<GvrPointerInputModule1>("VREventSystem").enabled = false;

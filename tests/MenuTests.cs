@@ -4,13 +4,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 7 to 11: the menu's level map, panels, sound, controls and links.</summary>
+/// <summary>The menu's level map, panels, sound, controls and links.</summary>
 public class MenuTests : GameTest
 {
     static bool Unlocked(int level) { return Get<Button>("Level" + level).interactable; }
 
     [Fact]
-    public void Job07_SavedProgressUnlocksLevelsAndALevelLoads()
+    public void SavedProgressUnlocksLevelsAndALevelLoads()
     {
         Saved("currentLevel", 2);
         Start(10);
@@ -27,7 +27,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job07_UnlockedLevelsAreHeldToOneToEight()
+    public void UnlockedLevelsAreHeldToOneToEight()
     {
         Start(10);
         Frames(1);
@@ -40,7 +40,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job08_MenuPanelsGoAndComeBack()
+    public void MenuPanelsGoAndComeBack()
     {
         Start(10);
         Frames(1);
@@ -63,7 +63,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job09_SoundAndMusicSwitchesAreSavedAndFollowed()
+    public void SoundAndMusicSwitchesAreSavedAndFollowed()
     {
         Start(10);
         Frames(1);
@@ -94,7 +94,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job10_ControlsFollowTheGamepad()
+    public void ControlsFollowTheGamepad()
     {
         Start(10);
         Do("click Canvas GUIEvents SetTouchOnly");
@@ -121,7 +121,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job11_LinksOpenAndTheMenuLoads()
+    public void LinksOpenAndTheMenuLoads()
     {
         Start(10);
         Frames(1);

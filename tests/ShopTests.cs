@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 17 to 19 and 21: scores and cash, the shop, and the saved player profile.</summary>
+/// <summary>Scores and cash, the shop, and the saved player profile.</summary>
 public class ShopTests : GameTest
 {
     static void OpenShop()
@@ -20,7 +20,7 @@ public class ShopTests : GameTest
     static WeaponBehavior Gun(string name) { return Get<WeaponBehavior>(name); }
 
     [Fact]
-    public void Job17_AFailScoresAndPaysCashThatIsKept()
+    public void AFailScoresAndPaysCashThatIsKept()
     {
         Saved("GameCash", 100f);
         Play();
@@ -46,7 +46,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void Job17_NothingFiredGivesNoAccuracyAndNoCash()
+    public void NothingFiredGivesNoAccuracyAndNoCash()
     {
         Play(4);
         Do("click Guard CharacterDamage ApplyDamage 100");
@@ -62,14 +62,14 @@ public class ShopTests : GameTest
     [InlineData(59.99f, "00:59")]
     [InlineData(125.7f, "02:05")]
     [InlineData(6000f, "100:00")]
-    public void Job17_TimeStrings(float seconds, string text)
+    public void TimeStrings(float seconds, string text)
     {
         Play();
         Assert.Equal(text, LevelControl.instance.GetTimeString(seconds));
     }
 
     [Fact]
-    public void Job18_UpgradesRaiseTheGunsAndThePrices()
+    public void UpgradesRaiseTheGunsAndThePrices()
     {
         Saved("GameCash", 1000f);
         Play();
@@ -95,7 +95,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void Job18_FullUpgradesAndTooLittleCashAreRefused()
+    public void FullUpgradesAndTooLittleCashAreRefused()
     {
         Saved("GameCash", 1000f);
         Saved("Weapon1Damage", 175f);
@@ -122,7 +122,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void Job19_ItemsHealAndLoadTheGunInHand()
+    public void ItemsHealAndLoadTheGunInHand()
     {
         Saved("GameCash", 2000f);
         Play();
@@ -143,7 +143,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void Job19_WithoutAGunTagTheShopTakesTheCameraKicksWeapons()
+    public void WithoutAGunTagTheShopTakesTheCameraKicksWeapons()
     {
         Saved("GameCash", 2000f);
         Start(2);
@@ -157,7 +157,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void Job21_TheProfileLoadsAtStartAndIsSavedOnFail()
+    public void TheProfileLoadsAtStartAndIsSavedOnFail()
     {
         Saved("Weapon5Ammo", 77);
         Saved("LastWeaponIndex", 5);
@@ -178,7 +178,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void Job21_HealthIsClampedAndTheNextHeldWeaponIsTakenByDefault()
+    public void HealthIsClampedAndTheNextHeldWeaponIsTakenByDefault()
     {
         Saved("PlayerHealth", 5f);
         Play();
@@ -192,7 +192,7 @@ public class ShopTests : GameTest
     }
 
     [Fact]
-    public void Job21_TheBundleRaisesEveryUpgradeOneLevel()
+    public void TheBundleRaisesEveryUpgradeOneLevel()
     {
         PlayerProfile.BundlePurchasedStatic();
         Assert.Equal(70f, PlayerPrefs.GetFloat("Weapon1Damage"));

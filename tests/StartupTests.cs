@@ -4,11 +4,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 6: splash, ads, the VR ad route and the revive video.</summary>
+/// <summary>Splash, ads, the VR ad route and the revive video.</summary>
 public class StartupTests : GameTest
 {
     [Fact]
-    public void Job01_SplashShowsProgressThenLoadsTheAdScene()
+    public void SplashShowsProgressThenLoadsTheAdScene()
     {
         Start(0);
         Slider slider = Get<SplashManager>("Splash").loadingSlider;
@@ -23,7 +23,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job02_AdsAreSetUpBeforeInitialize()
+    public void AdsAreSetUpBeforeInitialize()
     {
         Start(1);
         Frames(1);
@@ -34,7 +34,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job03_BannerShowsUnlessTheAdRouteIsSet()
+    public void BannerShowsUnlessTheAdRouteIsSet()
     {
         Start(1);
         Assert.True(Logged("[Ads] banner shown"));
@@ -44,7 +44,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job04_The360AdPlaysThenTheGameStarts()
+    public void The360AdPlaysThenTheGameStarts()
     {
         Saved("GoToAdScene", "true");
         Start(1);
@@ -61,7 +61,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job04_EndcardAndBannerClicksAreEnabledOnLoad()
+    public void EndcardAndBannerClicksAreEnabledOnLoad()
     {
         Start(1);
         Frames(1);
@@ -76,7 +76,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job04_AnUnknownAdTypeHidesTheLoaderAndStartsNothing()
+    public void AnUnknownAdTypeHidesTheLoaderAndStartsNothing()
     {
         Start(1);
         Frames(1);
@@ -90,7 +90,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job05_AnAdErrorSwitchesNetworksOrStartsTheGame()
+    public void AnAdErrorSwitchesNetworksOrStartsTheGame()
     {
         Start(1);
         Frames(1);
@@ -113,7 +113,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job06_AWatchedVideoRevivesThePlayer()
+    public void AWatchedVideoRevivesThePlayer()
     {
         Play();
         Player.ApplyDamage(5000);
@@ -131,7 +131,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job06_ASkippedOrFailedVideoOrACrossKillsThePlayer()
+    public void ASkippedOrFailedVideoOrACrossKillsThePlayer()
     {
         foreach (string end in new[] { "skipped", "failed", "cross" })
         {
@@ -152,7 +152,7 @@ public class StartupTests : GameTest
     }
 
     [Fact]
-    public void Job06_MediaFinishedRecordsTheViewAndTurnsShowingOff()
+    public void MediaFinishedRecordsTheViewAndTurnsShowingOff()
     {
         Play();
         Player.ApplyDamage(5000);
