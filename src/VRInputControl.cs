@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class VRInputControl<PassedType> {
 
-    private PassedType sprintVal;
+    private PassedType storedValue;
 
     public bool shouldRestoreAfterGet;
     public PassedType restoreableValue;
@@ -15,16 +15,16 @@ public class VRInputControl<PassedType> {
         get
         {
             // The old value is returned even when the stored one is reset to restoreableValue.
-            PassedType returnValue = sprintVal;
+            PassedType returnValue = storedValue;
             if (shouldRestoreAfterGet)
             {
-                sprintVal = restoreableValue;
+                storedValue = restoreableValue;
             }
             return returnValue;
         }
         set
         {
-            sprintVal = value;
+            storedValue = value;
         }
     }
 }

@@ -20,8 +20,8 @@ public class Weapon {
 			StoreFromPlayer(pw);
 	}
 
-	string Key (string value) {
-		return "Weapon" + index + value;
+	string Key (string field) {
+		return "Weapon" + index + field;
 	}
 
 	/// <summary>
