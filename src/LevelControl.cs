@@ -25,7 +25,7 @@ public class LevelControl : MonoBehaviour {
     public GameObject soundOff;
     public Camera PauseCamera;
 
-    private float pausedTime;
+    private float pausedTimeScale;
     public static LevelControl instance;
 
     public bool locked = false;
@@ -77,7 +77,7 @@ public class LevelControl : MonoBehaviour {
     // Use this for initialization
     void Start () {        
         // Stores the starting scale so a resume without an earlier pause restores it.
-        this.pausedTime = Time.timeScale;
+        this.pausedTimeScale = Time.timeScale;
 
         Radar = GameReferences.instance.radarObj;
         joystick = GameReferences.instance.joystickObj;
@@ -190,10 +190,9 @@ public class LevelControl : MonoBehaviour {
 		if (levelTimer <= 0) {
 				return "00:00";
 		} else {
-				string timeText = "";
 				float minutes = Mathf.Floor (levelTimer / 60);
 				float seconds = Mathf.Floor (levelTimer % 60);
-				return timeText + ((minutes < 10) ? "0" : "") + minutes + ":" + ((seconds < 10) ? "0" : "") + seconds;
+				return ((minutes < 10) ? "0" : "") + minutes + ":" + ((seconds < 10) ? "0" : "") + seconds;
 		}
 	}
     
@@ -568,15 +567,15 @@ public class LevelControl : MonoBehaviour {
         if (Time.timeScale > 0 && pause)
         {
             if (Time.timeScale > 0) {
-                pausedTime = Time.timeScale;            
+                pausedTimeScale = Time.timeScale;            
             }            
 			Time.timeScale = 0;
         }
         else if (!pause)
         {
-            if (pausedTime > 0)
+            if (pausedTimeScale > 0)
             {
-                Time.timeScale = pausedTime;
+                Time.timeScale = pausedTimeScale;
             }
             else
             {
